@@ -8,7 +8,6 @@
  */
 using Pelrovio.Library.Dtos.Pagination;
 using Pelrovio.Library.Dtos.Response;
-using Pelrovio.Library.Tools.Standard.Alert;
 using Pelrovio.PS.Auto.BasicInformation.Application.Dtos.Contacts;
 using Pelrovio.PS.Auto.Enumeration.Contacts;
 using Newtonsoft.Json;

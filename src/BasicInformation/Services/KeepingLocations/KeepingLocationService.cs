@@ -9,7 +9,6 @@
  */
 using Pelrovio.Library.Dtos.Pagination;
 using Pelrovio.Library.Dtos.Response;
-using Pelrovio.Library.Tools.Standard.Alert;
 using Pelrovio.PS.Auto.BasicInformation.Application.Dtos.Locations;
 using Newtonsoft.Json;
 using System;

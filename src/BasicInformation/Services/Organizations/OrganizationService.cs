@@ -11,7 +11,6 @@
 using Pelrovio.Library.Dtos.Pagination;
 using Pelrovio.Library.Dtos.Response;
 using Pelrovio.PS.Auto.BasicInformation.Application.Dtos.Organizations;
-using Pelrovio.Library.Tools.Standard.Alert;
 using Pelrovio.PS.Auto.Enumeration.Organizations;
 
 using Newtonsoft.Json;

@@ -6,7 +6,6 @@
  */
 using Pelrovio.Pelrovio.PS.Auto.NotificationCenter.Application.Dtos;
 using Pelrovio.Library.Dtos.Response;
-using Pelrovio.Library.Tools.WebApi;
 using Microsoft.Extensions.Configuration;
 using Newtonsoft.Json;
 using System.Net;

@@ -8,7 +8,6 @@
  */
 using Pelrovio.PS.Auto.SSO.Application.Dtos.Tokens;
 using Pelrovio.Library.Dtos.Response;
-using Pelrovio.Library.Tools.WebApi;
 using Newtonsoft.Json;
 using System.Net;
 using System.Net.Http;

@@ -7,7 +7,6 @@
  */
 using Pelrovio.Library.Dtos.Response;
 using Pelrovio.PS.Auto.Treasury.Application.Dtos.Documents;
-using Pelrovio.Library.Tools.WebApi;
 using Newtonsoft.Json;
 using System.Net;
 using System.Net.Http;

@@ -1,0 +1,11 @@
+/*
+ * A project's review status, shown through ChangeStatusTranslator.
+ */
+namespace Pelrovio.PS.Auto.Core.Enumeration.Projects;
+
+public enum ProjectStatusEnum
+{
+    None,
+    Accepted,
+    Rejected
+}

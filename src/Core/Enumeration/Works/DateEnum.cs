@@ -1,0 +1,8 @@
+/*
+ * How exact a work's picture date is; no kind is named yet.
+ */
+namespace Pelrovio.PS.Auto.Core.Enumeration.Works;
+
+public enum DateEnum
+{
+}

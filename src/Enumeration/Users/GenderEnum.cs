@@ -1,0 +1,10 @@
+/*
+ * A person's gender, shown through GenderTranslator.
+ */
+namespace Pelrovio.PS.Auto.Enumeration.Users;
+
+public enum GenderEnum
+{
+    Male,
+    Female
+}
