@@ -156,7 +156,10 @@ public partial class Store
         {
             if (Find(roles, key) is not { } role) return NotFound();
             roles.Remove(role.Id);
-            foreach (var user in users.Values.Where(u => userRoles[u.Id].Remove(role.Id))) ShowRoles(user);
+            foreach (var user in users.Values)
+            {
+                if (userRoles[user.Id].Remove(role.Id)) ShowRoles(user);
+            }
             return Ok();
         });
         Get(path + "GetRoleById/{key}", (key, _) => GetOne(roles, key));
