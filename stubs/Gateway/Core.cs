@@ -40,7 +40,16 @@ public partial class Store
         Put<UpdateWorkDto>(path + "Update", (dto, caller) =>
             Check(dto.Validate(), dto.InsertContentDto)
             ?? (works.TryGetValue(dto.Id, out var held) ? SaveWork(Copy<InsertWorkDto>(dto), caller, held) : NotFound()));
-        Delete(path + "Delete/{key}", (key, _) => Remove(works, key));
+        Delete(path + "Delete/{key}", (key, _) =>
+        {
+            if (Find(works, key) is not { } work) return NotFound();
+            works.Remove(work.Id);
+            foreach (var project in projects.Values)
+            {
+                if (project.Works.RemoveAll(w => w.Id == work.Id) > 0) project.WorkCount = project.Works.Count;
+            }
+            return Ok();
+        });
         Get(path + "GetItem/{key}", (key, _) =>
         {
             if (Find(works, key) is not { } held) return NotFound();
@@ -66,7 +75,7 @@ public partial class Store
         Put<ProjectReferralDto>(path + "Refer", (dto, caller) =>
         {
             if (Check(dto.Validate()) is { } refused) return refused;
-            if (!projects.TryGetValue(dto.Id, out var project)) return NotFound();
+            if (!projects.TryGetValue(dto.Id, out var project) || !roles.ContainsKey(dto.RoleId)) return NotFound();
             project.RoleId = dto.RoleId;
             project.ReferralDescription = dto.Description;
             return AddProjectFlow(project.Id, caller, dto.Description);
@@ -110,6 +119,7 @@ public partial class Store
         collection.OwnerId = owner?.Id ?? photographer.Id;
         collection.OwnerFullName = owner != null ? FullName(owner) : collection.PhotographerFullName;
         collections[collection.Id] = collection;
+        foreach (var work in works.Values.Where(w => w.Collection.Id == collection.Id)) ShowCollection(work, collection);
 
         if (!collectionFlows.TryGetValue(collection.Id, out var flow)) collectionFlows[collection.Id] = flow = [];
         flow.Add(new WorkFlowDto { Id = Guid.NewGuid(), InsertUserFullName = CallerName(caller), EditorRole = CallerRole(caller), InsertTime = DateTime.Now });
@@ -125,9 +135,7 @@ public partial class Store
 
         var work = held ?? new WorkDto { Id = Guid.NewGuid(), InsertUserId = CallerId(caller), InsertTime = DateTime.Now };
         CopyOnto(dto, work);
-        work.Collection = collection;
-        work.OwnerFullName = collection.OwnerFullName;
-        work.PhotographerFullName = collection.PhotographerFullName;
+        ShowCollection(work, collection);
         if (StoreFile(dto.InsertContentDto) is { } accessId)
         {
             var content = dto.InsertContentDto;
@@ -147,6 +155,13 @@ public partial class Store
         }
         works[work.Id] = work;
         return Ok();
+    }
+
+    private static void ShowCollection(WorkDto work, CollectionDto collection)
+    {
+        work.Collection = collection;
+        work.OwnerFullName = collection.OwnerFullName;
+        work.PhotographerFullName = collection.PhotographerFullName;
     }
 
     /// <summary>

@@ -29,6 +29,7 @@ public partial class Store
     private readonly Dictionary<Guid, string> passwords = [];
     private readonly Dictionary<Guid, List<Guid>> userRoles = [];
     private readonly Dictionary<Guid, RoleDto> roles = [];
+    private readonly Dictionary<Guid, DateTime> roleInsertTimes = [];
     private readonly Dictionary<string, Guid> changePasswordTokens = [];
     private readonly Dictionary<string, Guid> ssoKeys = [];
     private readonly List<Session> sessions = [];
@@ -140,6 +141,7 @@ public partial class Store
             var role = Insert(roles, dto);
             role.NormalizedName = dto.Name.ToUpperInvariant();
             role.ConcurrencyStamp = Guid.NewGuid().ToString();
+            roleInsertTimes[role.Id] = DateTime.Now;
             return Ok(role);
         });
         Put<UpdateRoleDto>(path + "Update", (dto, _) =>
@@ -165,7 +167,13 @@ public partial class Store
         Get(path + "GetRoleById/{key}", (key, _) => GetOne(roles, key));
         Get(path + "GetRoleByName/{key}", (key, _) => RoleNamed(key) is { } role ? Ok(role) : NotFound());
         Post<PaginationRequestDto<RoleSearchDto>>(path + "GetList", (request, _) =>
-            Page(roles.Values, request, new() { ["RoleId"] = r => r.Id }));
+            Page(roles.Values, request, new()
+            {
+                ["RoleId"] = r => r.Id,
+                // A held role is never removed: Delete takes it away.
+                ["IsRemoved"] = _ => false,
+                ["InsertTime"] = r => roleInsertTimes[r.Id],
+            }));
     }
 
     private void MapTokens()

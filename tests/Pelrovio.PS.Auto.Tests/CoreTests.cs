@@ -161,8 +161,11 @@ public class CoreTests
         Assert.Equal("میدان", updated.Subject);
         Assert.NotEqual(url.SrcURL, Assert.Single(updated.URLs!).SrcURL);
 
+        var project = await NewProject([work.Id]);
         Assert.Equal(HttpStatusCode.OK, (await works.Delete(work.Id)).HttpStatusCode);
         Assert.Equal(HttpStatusCode.NotFound, (await works.GetItem(work.Id)).HttpStatusCode);
+        var emptied = (await new ProjectService(await Url).GetItem(project.Id)).Data!;
+        Assert.Equal((0, 0), (emptied.Works.Count, emptied.WorkCount));
     }
 
     [Fact]
@@ -177,6 +180,12 @@ public class CoreTests
         Assert.Equal(1, await Count(new WorkSearchDto { OwnerCode = parts.OwnerCode, PictureDate = new DateTime(1979, 2, 11) }));
         Assert.Equal(0, await Count(new WorkSearchDto { OwnerCode = parts.OwnerCode, PictureDate = new DateTime(1979, 2, 12) }));
         Assert.Equal(0, await Count(new WorkSearchDto { Code = work.Code, StringSearch = "کوچک" }));
+
+        // The collection's photographer becomes its owner: the work shows the new owner.
+        var collection = work.Collection;
+        await new CollectionService(await Url).Update(new UpdateCollectionDto { Id = collection.Id, Code = collection.Code, PhotographerId = parts.PhotographerId, KeepingLocationId = parts.KeepingLocationId, PhotographerISOwner = true });
+        Assert.Equal("رضا کریمی", (await works.GetItem(work.Id)).Data!.OwnerFullName);
+        Assert.Equal(1, await Count(new WorkSearchDto { Code = work.Code, OwnerFullName = "رضا کریمی" }));
     }
 
     [Fact]
@@ -232,6 +241,8 @@ public class CoreTests
         Assert.Equal(HttpStatusCode.OK, (await projects.Refer(new ProjectReferralDto { Id = project.Id, RoleId = role.Id, Description = "بررسی شود" }, token)).HttpStatusCode);
         var referred = (await projects.GetItem(project.Id)).Data!;
         Assert.Equal((role.Id, "بررسی شود"), (referred.RoleId, referred.ReferralDescription));
+        Assert.Equal(HttpStatusCode.NotFound, (await projects.Refer(new ProjectReferralDto { Id = project.Id, RoleId = Guid.NewGuid() }, token)).HttpStatusCode);
+        Assert.Equal(role.Id, (await projects.GetItem(project.Id)).Data!.RoleId);
         Assert.Equal(HttpStatusCode.OK, (await projects.ChangeStatus(new ChangeStatusDto { Id = project.Id, ProjectStatus = ProjectStatusEnum.Accepted })).HttpStatusCode);
 
         var flow = (await projects.GetWorkFlow(new ProjectFlowRequestDto { Id = project.Id, Count = 10 })).Data!;

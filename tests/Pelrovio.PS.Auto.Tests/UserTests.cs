@@ -186,6 +186,10 @@ public class UserTests
         Assert.Equal(role.Id, (await roles.GetRoleByName("ناظر")).Data!.Id);
         var list = await roles.GetList(new PaginationRequestDto<RoleSearchDto> { Search = new RoleSearchDto { Name = "ناظ", RoleIds = [role.Id] } });
         Assert.Equal(role.Id, Assert.Single(list.Items).Id);
+        async Task<int> Count(RoleSearchDto search) => (await roles.GetList(new PaginationRequestDto<RoleSearchDto> { Search = search })).Count;
+        Assert.Equal(1, await Count(new RoleSearchDto { Name = "ناظ", IsRemoved = false, InsertTimeFrom = DateTime.Now.AddMinutes(-1) }));
+        Assert.Equal(0, await Count(new RoleSearchDto { Name = "ناظ", IsRemoved = true }));
+        Assert.Equal(0, await Count(new RoleSearchDto { Name = "ناظ", InsertTimeTo = DateTime.Now.AddMinutes(-1) }));
 
         Assert.Equal(HttpStatusCode.OK, (await roles.Delete(role.Id)).HttpStatusCode);
         Assert.Equal(HttpStatusCode.NotFound, (await roles.GetRoleById(role.Id)).HttpStatusCode);

@@ -144,7 +144,7 @@ public class ValidationTests
     public void Contents()
     {
         InsertContentDto Valid() => new() { Src = [1, 2], FileName = "a", FileExtension = ".jpg", ContentType = "image/jpeg", FileSize = 2 };
-        Assert.Empty(Valid().Validate().Messages);
+        Assert.Equal(HttpStatusCode.OK, Valid().Validate().HttpStatusCode);
         Refused(With(Valid(), d => d.Src = []).Validate(), "فایل نباید خالی باشد");
         Refused(With(Valid(), d => d.FileName = "").Validate(), "نام فایل نباید خالی باشد");
         Refused(With(Valid(), d => d.FileExtension = "").Validate(), "فرمت فایل نمی‌تواند خالی باشد");
@@ -156,7 +156,7 @@ public class ValidationTests
     public void Documents()
     {
         InsertDocumentDto Valid() => new() { Id = Guid.NewGuid(), Src = [1], FileName = "a", FileExtension = ".pdf", ContentType = "application/pdf" };
-        Assert.Empty(Valid().Validate().Messages);
+        Assert.Equal(HttpStatusCode.OK, Valid().Validate().HttpStatusCode);
         Refused(With(Valid(), d => d.Id = Guid.Empty).Validate(), "شناسه عکس اجباری است");
         Refused(With(Valid(), d => d.Src = []).Validate(), "فایل نباید خالی باشد");
         Refused(With(Valid(), d => d.FileName = "").Validate(), "نام فایل نباید خالی باشد");
