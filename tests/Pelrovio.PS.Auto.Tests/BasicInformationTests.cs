@@ -150,7 +150,7 @@ public class BasicInformationTests
         Assert.Equal(contact.Id, Assert.Single(child.Contacts!).Id);
 
         await organizations.Update(new UpdateOrganizationDto { Id = child.Id, Title = "شعبه دو", Code = code, ParentId = parent.Id });
-        var edited = (await organizations.GetItemById(child.Id)).Data!;
+        var edited = (await organizations.GetItemById(child.Id, "Bearer " + Unique("t"))).Data!;
         Assert.Equal("شعبه دو", edited.Title);
         Assert.NotNull(edited.LastUpdateTime);
         var track = Assert.Single(edited.OrganizationChangeTracks!);

@@ -160,6 +160,10 @@ public class CoreTests
         var updated = (await works.GetItem(work.Id)).Data!;
         Assert.Equal("میدان", updated.Subject);
         Assert.NotEqual(url.SrcURL, Assert.Single(updated.URLs!).SrcURL);
+        await works.GetItem(work.Id, token);
+        var code = Unique("w");
+        await works.Insert(new InsertWorkDto { Code = code, CollectionId = collection.Id, InsertContentDto = File(3) });
+        Assert.Equal(Guid.Empty, (await works.GetList(new PaginationRequestDto<WorkSearchDto> { Search = new WorkSearchDto { Code = code } })).Items.Single().InsertUserId);
 
         var project = await NewProject([work.Id]);
         Assert.Equal(HttpStatusCode.OK, (await works.Delete(work.Id)).HttpStatusCode);

@@ -157,10 +157,12 @@ public class UserTests
     {
         var (_, role, token) = await SignedIn();
 
-        var result = await new UserService(await Url).GetCurrentUserRoles(token);
+        var users = new UserService(await Url);
+        var result = await users.GetCurrentUserRoles(token);
 
         Assert.Equal(role.Id, Assert.Single(result.Data!).Id);
-        Assert.Equal(HttpStatusCode.Unauthorized, (await new UserService(await Url).GetCurrentUserRoles()).HttpStatusCode);
+        Assert.Equal(HttpStatusCode.Unauthorized, (await users.GetCurrentUserRoles()).HttpStatusCode);
+        Assert.Equal(role.Id, Assert.Single((await users.GetCurrentUserRoles("Bearer " + token)).Data!).Id);
         Assert.Equal(HttpStatusCode.Unauthorized, (await new UserService(await Url).GetCurrentUserRoles(Unique("t"))).HttpStatusCode);
     }
 
@@ -209,6 +211,7 @@ public class UserTests
         Assert.Equal(HttpStatusCode.Unauthorized, (await tokens.GenerateToken(new GenerateTokenDto { SSOKey = key })).HttpStatusCode);
         Assert.Equal(HttpStatusCode.Forbidden, (await tokens.GenerateToken(new GenerateTokenDto { CurrentToken = first.Token, RoleId = Guid.NewGuid() })).HttpStatusCode);
         Assert.Equal(HttpStatusCode.OK, (await tokens.CheckTokenRevoked(first.Token)).HttpStatusCode);
+        Assert.Equal(HttpStatusCode.Unauthorized, (await tokens.CheckTokenRevoked()).HttpStatusCode);
 
         var second = (await tokens.GenerateRefreshToken(first.RefreshToken)).Data!;
         Assert.Equal(HttpStatusCode.Unauthorized, (await tokens.CheckTokenRevoked(first.Token)).HttpStatusCode);

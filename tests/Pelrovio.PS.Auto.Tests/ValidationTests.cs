@@ -21,10 +21,10 @@ public class ValidationTests
         return dto;
     }
 
-    private static void Refused(ResponseDto result, string message, bool badRequest = true)
+    private static void Refused(ResponseDto result, string message)
     {
         Assert.Equal([message], result.Messages);
-        Assert.Equal(badRequest, result.HttpStatusCode == HttpStatusCode.BadRequest);
+        Assert.Equal(HttpStatusCode.BadRequest, result.HttpStatusCode);
     }
 
     [Fact]
@@ -92,16 +92,16 @@ public class ValidationTests
     }
 
     [Fact]
-    public void UpdatePhotographerAddsMessagesButKeepsOk()
+    public void UpdatePhotographerAndCareerRecordRefuseWithBadRequest()
     {
         UpdatePhotographerDto Valid() => new() { FirstName = "رضا", LastName = "کریمی", NationalCode = "0012345679", PhoneNumber = "09121234567", TelNumber = "021-12345678" };
         Assert.Empty(Valid().Validate().Messages);
-        Refused(With(Valid(), d => d.FirstName = "").Validate(), "نام عکاس الزامی است", badRequest: false);
-        Refused(With(Valid(), d => d.LastName = "").Validate(), "نام خانوادگی عکاس الزامی است", badRequest: false);
-        Refused(With(Valid(), d => d.NationalCode = "0012345678").Validate(), "کد ملی عکاس معتبر نمی‌باشد", badRequest: false);
-        Refused(With(Valid(), d => d.PhoneNumber = "12").Validate(), "شماره تماس عکاس معتبر نمی‌باشد", badRequest: false);
-        Refused(With(Valid(), d => d.TelNumber = "02112345678").Validate(), "شماره ثابت عکاس معتبر نمی‌باشد", badRequest: false);
-        Refused(new InsertCareerRecordDto().Validate(), "عنوان شغلی اجباری است", badRequest: false);
+        Refused(With(Valid(), d => d.FirstName = "").Validate(), "نام عکاس الزامی است");
+        Refused(With(Valid(), d => d.LastName = "").Validate(), "نام خانوادگی عکاس الزامی است");
+        Refused(With(Valid(), d => d.NationalCode = "0012345678").Validate(), "کد ملی عکاس معتبر نمی‌باشد");
+        Refused(With(Valid(), d => d.PhoneNumber = "12").Validate(), "شماره تماس عکاس معتبر نمی‌باشد");
+        Refused(With(Valid(), d => d.TelNumber = "02112345678").Validate(), "شماره ثابت عکاس معتبر نمی‌باشد");
+        Refused(new InsertCareerRecordDto().Validate(), "عنوان شغلی اجباری است");
     }
 
     [Fact]

@@ -46,10 +46,12 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.Contacts
             try
             {
                 var url = $"BasicInformation/Contact/GetItemById/{id}";
-                // Because the header lives on the shared client, a call with token A followed by a
-                // call with no token still sends A.
-                if (!string.IsNullOrEmpty(token)) _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
-                var httpResponseMessage = await _httpClient.GetAsync(url);
+                using var request = new HttpRequestMessage(HttpMethod.Get, url);
+                // The header is set on this request alone, so a call with token A followed by a
+                // call with no token sends no header. A token with its scheme, such as "Bearer A",
+                // is parsed into both parts.
+                if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
+                var httpResponseMessage = await _httpClient.SendAsync(request);
                 statusCode = httpResponseMessage.StatusCode;
                 // Trace of a 404: the status is stored here, the success check fails, and the
                 // caller gets a result with HttpStatusCode 404 and no messages from this code.
@@ -84,11 +86,12 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.Contacts
             try
             {
                 var url = "BasicInformation/Contact/GetList";
-                if (!string.IsNullOrEmpty(token)) _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                using var request = new HttpRequestMessage(HttpMethod.Post, url);
+                if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
                 // The whole pagination request, with its search and sort type arguments, is
                 // serialized as the POST body.
-                StringContent content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), Encoding.UTF8, "application/json");
-                var httpResponseMessage = await _httpClient.PostAsync(url, content);
+                request.Content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), Encoding.UTF8, "application/json");
+                var httpResponseMessage = await _httpClient.SendAsync(request);
                 statusCode = httpResponseMessage.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (httpResponseMessage.IsSuccessStatusCode)
@@ -119,11 +122,12 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.Contacts
             try
             {
                 var url = "BasicInformation/Contact/Insert";
-                if (!string.IsNullOrEmpty(token)) _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                using var request = new HttpRequestMessage(HttpMethod.Post, url);
+                if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
                 // The body is UTF-8 JSON built from the insert DTO with Newtonsoft's default
                 // settings.
-                StringContent content = new StringContent(JsonConvert.SerializeObject(insertContactDto), Encoding.UTF8, "application/json");
-                var httpResponseMessage = await _httpClient.PostAsync(url, content);
+                request.Content = new StringContent(JsonConvert.SerializeObject(insertContactDto), Encoding.UTF8, "application/json");
+                var httpResponseMessage = await _httpClient.SendAsync(request);
                 statusCode = httpResponseMessage.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (httpResponseMessage.IsSuccessStatusCode)
@@ -154,10 +158,11 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.Contacts
             try
             {
                 var url = "BasicInformation/Contact/Update";
-                if (!string.IsNullOrEmpty(token)) _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
-                StringContent content = new StringContent(JsonConvert.SerializeObject(updateContactDto), Encoding.UTF8, "application/json");
+                using var request = new HttpRequestMessage(HttpMethod.Put, url);
+                if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
+                request.Content = new StringContent(JsonConvert.SerializeObject(updateContactDto), Encoding.UTF8, "application/json");
                 // Same steps as Insert, but sent with PUT.
-                var httpResponseMessage = await _httpClient.PutAsync(url, content);
+                var httpResponseMessage = await _httpClient.SendAsync(request);
                 statusCode = httpResponseMessage.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (httpResponseMessage.IsSuccessStatusCode)
@@ -189,8 +194,9 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.Contacts
                 // The id is written into the path in hyphenated form. DELETE sends no body but
                 // still expects JSON back on success.
                 var url = $"BasicInformation/Contact/Delete/{id}";
-                if (!string.IsNullOrEmpty(token)) _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
-                var httpResponseMessage = await _httpClient.DeleteAsync(url);
+                using var request = new HttpRequestMessage(HttpMethod.Delete, url);
+                if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
+                var httpResponseMessage = await _httpClient.SendAsync(request);
                 statusCode = httpResponseMessage.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (httpResponseMessage.IsSuccessStatusCode)

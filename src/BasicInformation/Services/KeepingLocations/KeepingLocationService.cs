@@ -24,8 +24,8 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.KeepingLocations
     public class KeepingLocationService
     {
         /// <summary>
-        /// Shared by every call, so its default Authorization header is state across calls: once a
-        /// call sets it with a token, later calls without one still send it.
+        /// Shared by every call; each call puts its token on its own request, so a call without a
+        /// token sends no Authorization header.
         /// </summary>
         public HttpClient _httpClient { get; set; }
 
@@ -46,13 +46,14 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.KeepingLocations
             try
             {
                 var url = "BasicInformation/KeepingLocation/Insert";
-                // string.IsNullOrEmpty makes an empty token behave like null: the header is left
-                // as a previous call set it.
-                if (!string.IsNullOrEmpty(token)) _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                using var request = new HttpRequestMessage(HttpMethod.Post, url);
+                // string.IsNullOrEmpty makes an empty token behave like null: the request goes out
+                // with no Authorization header.
+                if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
                 // Newtonsoft's default settings write C# property names as they are, and the
                 // content type goes out as application/json with charset utf-8.
-                StringContent content = new StringContent(JsonConvert.SerializeObject(insertKeepingLocationDto), Encoding.UTF8, "application/json");
-                var httpResponseMessage = await _httpClient.PostAsync(url, content);
+                request.Content = new StringContent(JsonConvert.SerializeObject(insertKeepingLocationDto), Encoding.UTF8, "application/json");
+                var httpResponseMessage = await _httpClient.SendAsync(request);
                 statusCode = httpResponseMessage.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (httpResponseMessage.IsSuccessStatusCode)
@@ -85,10 +86,11 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.KeepingLocations
             try
             {
                 var url = "BasicInformation/KeepingLocation/Update";
-                if (!string.IsNullOrEmpty(token)) _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
-                StringContent content = new StringContent(JsonConvert.SerializeObject(updateKeepingLocationDto), Encoding.UTF8, "application/json");
+                using var request = new HttpRequestMessage(HttpMethod.Put, url);
+                if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
+                request.Content = new StringContent(JsonConvert.SerializeObject(updateKeepingLocationDto), Encoding.UTF8, "application/json");
                 // Sent with PUT; the other steps match Insert.
-                var httpResponseMessage = await _httpClient.PutAsync(url, content);
+                var httpResponseMessage = await _httpClient.SendAsync(request);
                 statusCode = httpResponseMessage.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (httpResponseMessage.IsSuccessStatusCode)
@@ -119,8 +121,9 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.KeepingLocations
                 // This service fetches one record through a GetItem path, while the other two
                 // services use GetItemById.
                 var url = $"BasicInformation/KeepingLocation/GetItem/{id}";
-                if (!string.IsNullOrEmpty(token)) _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
-                var httpResponseMessage = await _httpClient.GetAsync(url);
+                using var request = new HttpRequestMessage(HttpMethod.Get, url);
+                if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
+                var httpResponseMessage = await _httpClient.SendAsync(request);
                 statusCode = httpResponseMessage.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (httpResponseMessage.IsSuccessStatusCode)
@@ -151,9 +154,10 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.KeepingLocations
             try
             {
                 var url = $"BasicInformation/KeepingLocation/Delete/{id}";
-                if (!string.IsNullOrEmpty(token)) _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                using var request = new HttpRequestMessage(HttpMethod.Delete, url);
+                if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
                 // Nothing is sent in the body; the id in the path is the only input.
-                var httpResponseMessage = await _httpClient.DeleteAsync(url);
+                var httpResponseMessage = await _httpClient.SendAsync(request);
                 statusCode = httpResponseMessage.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (httpResponseMessage.IsSuccessStatusCode)
@@ -187,11 +191,12 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.KeepingLocations
             try
             {
                 var url = "BasicInformation/KeepingLocation/GetList";
-                if (!string.IsNullOrEmpty(token)) _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                using var request = new HttpRequestMessage(HttpMethod.Post, url);
+                if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
                 // The paged request goes out as a JSON POST body, so every filter it holds travels
                 // in the body rather than in the URL.
-                StringContent content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), Encoding.UTF8, "application/json");
-                var httpResponseMessage = await _httpClient.PostAsync(url, content);
+                request.Content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), Encoding.UTF8, "application/json");
+                var httpResponseMessage = await _httpClient.SendAsync(request);
                 statusCode = httpResponseMessage.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (httpResponseMessage.IsSuccessStatusCode)

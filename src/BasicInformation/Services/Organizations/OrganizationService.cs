@@ -5,8 +5,8 @@
  * POST, PUT or DELETE, with the argument as a JSON body where there is one, and on a success
  * status replaces its result with the deserialized body. A failure status returns a fresh result
  * that carries only that status, and any exception returns its message with the last known status.
- * All methods share one HttpClient and its default headers, so an Authorization value set by one
- * call stays in place for later calls that pass no token.
+ * All methods share one HttpClient, but each sets its Authorization value on its own request, so
+ * a later call that passes no token sends none.
  */
 using Pelrovio.Library.Dtos.Pagination;
 using Pelrovio.Library.Dtos.Response;
@@ -52,10 +52,11 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.Organizations
             try
             {
                 var url = $"BasicInformation/Organization/GetItemById/{id}";
-                // The token is used as the whole header value with nothing added, so any scheme
-                // prefix must already be part of it.
-                if (!string.IsNullOrEmpty(token)) _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
-                var httpResponseMessage = await _httpClient.GetAsync(url);
+                using var request = new HttpRequestMessage(HttpMethod.Get, url);
+                // The token is parsed as the whole header value with nothing added, so any scheme
+                // prefix must already be part of it, as in "Bearer abc".
+                if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
+                var httpResponseMessage = await _httpClient.SendAsync(request);
                 statusCode = httpResponseMessage.StatusCode;
                 // Stored before the body is read so that an exception while reading or
                 // deserializing still reports the real status.
@@ -91,10 +92,11 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.Organizations
             try
             {
                 var url = "BasicInformation/Organization/GetList";
-                if (!string.IsNullOrEmpty(token)) _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                using var request = new HttpRequestMessage(HttpMethod.Post, url);
+                if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
                 // The whole pagination request object is serialized as the POST body.
-                StringContent content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), Encoding.UTF8, "application/json");
-                var httpResponseMessage = await _httpClient.PostAsync(url, content);
+                request.Content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), Encoding.UTF8, "application/json");
+                var httpResponseMessage = await _httpClient.SendAsync(request);
                 statusCode = httpResponseMessage.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (httpResponseMessage.IsSuccessStatusCode)
@@ -125,9 +127,10 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.Organizations
             try 
             {
                 var url = "BasicInformation/Organization/Insert";
-                if (!string.IsNullOrEmpty(token)) _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
-                StringContent content = new StringContent(JsonConvert.SerializeObject(insertOrganizationDto), Encoding.UTF8, "application/json");
-                var httpResponseMessage = await _httpClient.PostAsync(url, content);
+                using var request = new HttpRequestMessage(HttpMethod.Post, url);
+                if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
+                request.Content = new StringContent(JsonConvert.SerializeObject(insertOrganizationDto), Encoding.UTF8, "application/json");
+                var httpResponseMessage = await _httpClient.SendAsync(request);
                 statusCode = httpResponseMessage.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (httpResponseMessage.IsSuccessStatusCode)
@@ -156,10 +159,11 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.Organizations
             try
             {         
                 var url = "BasicInformation/Organization/Update";
-                if (!string.IsNullOrEmpty(token)) _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
-                StringContent content = new StringContent(JsonConvert.SerializeObject(updateOrganizationDto), Encoding.UTF8, "application/json");
+                using var request = new HttpRequestMessage(HttpMethod.Put, url);
+                if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
+                request.Content = new StringContent(JsonConvert.SerializeObject(updateOrganizationDto), Encoding.UTF8, "application/json");
                 // Differs from Insert only in its path, its DTO type and its use of PUT.
-                var httpResponseMessage = await _httpClient.PutAsync(url, content);
+                var httpResponseMessage = await _httpClient.SendAsync(request);
                 statusCode = httpResponseMessage.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (httpResponseMessage.IsSuccessStatusCode)
@@ -190,8 +194,9 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.Organizations
                 // The id goes into the path in Guid's default hyphenated 36-character form; no
                 // body is sent.
                 var url = $"BasicInformation/Organization/Delete/{id}";
-                if (!string.IsNullOrEmpty(token)) _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
-                var httpResponseMessage = await _httpClient.DeleteAsync(url);
+                using var request = new HttpRequestMessage(HttpMethod.Delete, url);
+                if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
+                var httpResponseMessage = await _httpClient.SendAsync(request);
                 statusCode = httpResponseMessage.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (httpResponseMessage.IsSuccessStatusCode)

@@ -1,10 +1,10 @@
 /*
  * Exposes the photographer endpoints of the remote service through one HttpClient bound to a base
  * address, following the same request pattern as the role client: build a path under
- * BasicInformation/Photographer, set the shared Authorization header when a token is given, send,
- * then parse a successful body or return the status code alone. Insert, Update and Delete return a
- * plain ResponseDto with no photographer data, while the lookup and list calls return typed
- * results. Exceptions never escape; they come back as a message with the last known status.
+ * BasicInformation/Photographer, set the request's Authorization header when a token is given,
+ * send, then parse a successful body or return the status code alone. Insert, Update and Delete
+ * return a plain ResponseDto with no photographer data, while the lookup and list calls return
+ * typed results. Exceptions never escape; they come back as a message with the last known status.
  */
 using Pelrovio.Library.Dtos.Pagination;
 using Pelrovio.Library.Dtos.Response;
@@ -17,8 +17,8 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.Photographers;
 public class PhotographerService
 {
     /// <summary>
-    /// One client per service instance; its headers persist between calls, so a token given once is
-    /// still sent on later calls made without one.
+    /// One client per service instance; a token goes on the one request it is given with, so later
+    /// calls made without one send none.
     /// </summary>
     public HttpClient _httpClient { get; set; }
 
@@ -40,12 +40,13 @@ public class PhotographerService
         try
         {
             string url = $"BasicInformation/Photographer/GetItemById/{id}";
+            using var request = new HttpRequestMessage(HttpMethod.Get, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization =
-                    new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                request.Headers.Authorization =
+                    System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
-            var response = await _httpClient.GetAsync(url);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -78,12 +79,13 @@ public class PhotographerService
         try
         {
             string url = $"BasicInformation/Photographer/Delete/{id}";
+            using var request = new HttpRequestMessage(HttpMethod.Delete, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization =
-                    new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                request.Headers.Authorization =
+                    System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
-            var response = await _httpClient.DeleteAsync(url);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -114,15 +116,16 @@ public class PhotographerService
         try
         {
             string url = "BasicInformation/Photographer/Insert";
+            using var request = new HttpRequestMessage(HttpMethod.Post, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization =
-                    new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                request.Headers.Authorization =
+                    System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
 
-            var content = new StringContent(JsonConvert.SerializeObject(insertPhotographerDto), encoding: System.Text.Encoding.UTF8,
+            request.Content = new StringContent(JsonConvert.SerializeObject(insertPhotographerDto), encoding: System.Text.Encoding.UTF8,
                 "application/json");
-            var response = await _httpClient.PostAsync(url, content: content);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -149,18 +152,19 @@ public class PhotographerService
         try
         {
             string url = "BasicInformation/Photographer/Update";
+            using var request = new HttpRequestMessage(HttpMethod.Put, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization =
-                    new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                request.Headers.Authorization =
+                    System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
 
-            var content = new StringContent(JsonConvert.SerializeObject(updatePhotographerDto),
+            request.Content = new StringContent(JsonConvert.SerializeObject(updatePhotographerDto),
                 encoding: System.Text.Encoding.UTF8,
                 "application/json");
             // PUT to a fixed path; which photographer changes is decided by the content of
             // updatePhotographerDto.
-            var response = await _httpClient.PutAsync(url, content: content);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -192,15 +196,16 @@ public class PhotographerService
         try
         {
             string url = "BasicInformation/Photographer/GetList";
+            using var request = new HttpRequestMessage(HttpMethod.Post, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization =
-                    new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                request.Headers.Authorization =
+                    System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
 
-            var content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), encoding: System.Text.Encoding.UTF8,
+            request.Content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), encoding: System.Text.Encoding.UTF8,
                 "application/json");
-            var response = await _httpClient.PostAsync(url, content: content);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)

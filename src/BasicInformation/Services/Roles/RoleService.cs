@@ -1,7 +1,7 @@
 /*
  * Wraps the role endpoints of a remote service behind one HttpClient whose base address is fixed
  * at construction. Every method builds a relative path under BasicInformation/Role, sets the
- * shared Authorization header when given a token, sends the request and turns the outcome into a
+ * request's Authorization header when given a token, sends the request and turns the outcome into a
  * result object. A success status returns the parsed JSON body, any other status returns only the
  * code, and an exception returns its message with the last known status, so callers check
  * HttpStatusCode and Messages instead of catching.
@@ -16,9 +16,8 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.Roles;
 public class RoleService
 {
     /// <summary>
-    /// Shared by every call on this instance, so an Authorization header set by one call stays on
-    /// the client for the next; assigning a new client replaces both the base address and that
-    /// header.
+    /// Shared by every call on this instance; each call sets its Authorization header on its own
+    /// request, and assigning a new client replaces the base address.
     /// </summary>
     public HttpClient _httpClient { get; set; }
 
@@ -44,15 +43,16 @@ public class RoleService
         try
         {
             string url = $"BasicInformation/Role/Delete/{id}";
-            // Only a non-empty token changes the header; null or empty leaves whatever an earlier
-            // call set. The token is passed as the header scheme, so it becomes the whole
-            // Authorization value with no separate parameter.
+            using var request = new HttpRequestMessage(HttpMethod.Delete, url);
+            // Only a non-empty token sets the header, on this request alone. The token is parsed
+            // as the header value, so a raw token goes out as it is and "Bearer abc" keeps its
+            // scheme.
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization =
-                    new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                request.Headers.Authorization =
+                    System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
-            var response = await _httpClient.DeleteAsync(url);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -91,15 +91,16 @@ public class RoleService
         try
         {
             string url = "BasicInformation/Role/GetList";
+            using var request = new HttpRequestMessage(HttpMethod.Post, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization =
-                    new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                request.Headers.Authorization =
+                    System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
 
-            var content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), encoding: System.Text.Encoding.UTF8,
+            request.Content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), encoding: System.Text.Encoding.UTF8,
                 "application/json");
-            var response = await _httpClient.PostAsync(url, content: content);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -130,12 +131,13 @@ public class RoleService
         try
         {
             string url = $"BasicInformation/Role/GetRoleById/{id}";
+            using var request = new HttpRequestMessage(HttpMethod.Get, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization =
-                    new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                request.Headers.Authorization =
+                    System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
-            var response = await _httpClient.GetAsync(url);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -161,16 +163,17 @@ public class RoleService
         var statusCode = System.Net.HttpStatusCode.InternalServerError;
         try
         {
-            // roleName is appended without URL escaping, so it must work as a single path segment;
-            // a slash or question mark would change the path or start a query string.
-            string url = "BasicInformation/Role/GetRoleByName/" + roleName;
+            // roleName is escaped as a single path segment, so a slash or question mark stays part
+            // of the name.
+            string url = "BasicInformation/Role/GetRoleByName/" + Uri.EscapeDataString(roleName);
+            using var request = new HttpRequestMessage(HttpMethod.Get, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization =
-                    new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                request.Headers.Authorization =
+                    System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
 
-            var response = await _httpClient.GetAsync(url);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -202,14 +205,15 @@ public class RoleService
         try
         {
             string url = "BasicInformation/Role/Insert";
+            using var request = new HttpRequestMessage(HttpMethod.Post, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization =
-                    new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                request.Headers.Authorization =
+                    System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
-            var content = new StringContent(JsonConvert.SerializeObject(insertRoleDto), encoding: System.Text.Encoding.UTF8,
+            request.Content = new StringContent(JsonConvert.SerializeObject(insertRoleDto), encoding: System.Text.Encoding.UTF8,
                 "application/json");
-            var response = await _httpClient.PostAsync(url, content: content);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -237,17 +241,18 @@ public class RoleService
         try
         {
             string url = "BasicInformation/Role/Update";
+            using var request = new HttpRequestMessage(HttpMethod.Put, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization =
-                    new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                request.Headers.Authorization =
+                    System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
-            var content = new StringContent(JsonConvert.SerializeObject(updateRoleDto), encoding: System.Text.Encoding.UTF8,
+            request.Content = new StringContent(JsonConvert.SerializeObject(updateRoleDto), encoding: System.Text.Encoding.UTF8,
                 "application/json");
 
             // PUT to a fixed path, so the role to change is identified only by what updateRoleDto
             // carries in the body.
-            var response = await _httpClient.PutAsync(url, content: content);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)

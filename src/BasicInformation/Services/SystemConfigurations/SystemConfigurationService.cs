@@ -1,8 +1,8 @@
 /*
  * Reads and adds system configuration entries through the same remote API, using the same pattern
- * as the user service: build a relative path, optionally set the shared Authorization header,
- * send, and map the reply or any exception into a response DTO. A token passed to one call stays
- * on this instance's client for later calls. GetList and GetItem use GET, and Insert uses POST
+ * as the user service: build a relative path, optionally set the request's Authorization header,
+ * send, and map the reply or any exception into a response DTO. A token passed to one call is
+ * sent with that call alone. GetList and GetItem use GET, and Insert uses POST
  * with a JSON body.
  */
 using Pelrovio.Library.Dtos.Response;
@@ -30,12 +30,13 @@ public class SystemConfigurationService(string url)
         try
         {
             var url = "BasicInformation/SystemConfiguration/GetList";
+            using var request = new HttpRequestMessage(HttpMethod.Get, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var response = await _httpClient.GetAsync(url);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -62,15 +63,15 @@ public class SystemConfigurationService(string url)
         var statusCode = HttpStatusCode.InternalServerError;
         try
         {
-            // The $ prefix has no placeholders, so the path is the literal followed by key, added
-            // without encoding. An empty key yields a path that ends in a slash, and a key
-            // containing '/' or '?' changes the path.
-            var url = $"BasicInformation/SystemConfiguration/GetItem/" + key;
+            // The $ prefix has no placeholders, so the path is the literal followed by key, escaped
+            // as one path segment. An empty key yields a path that ends in a slash.
+            var url = $"BasicInformation/SystemConfiguration/GetItem/" + Uri.EscapeDataString(key);
+            using var request = new HttpRequestMessage(HttpMethod.Get, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
-            var response = await _httpClient.GetAsync(url);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -100,12 +101,13 @@ public class SystemConfigurationService(string url)
         try
         {
             var url = "BasicInformation/SystemConfiguration/Insert";
+            using var request = new HttpRequestMessage(HttpMethod.Post, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
-            var content = new StringContent(JsonConvert.SerializeObject(insertSystemConfigurationDto), Encoding.UTF8, "application/json");
-            var response = await _httpClient.PostAsync(url, content);
+            request.Content = new StringContent(JsonConvert.SerializeObject(insertSystemConfigurationDto), Encoding.UTF8, "application/json");
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)

@@ -1,12 +1,11 @@
 /*
  * Wraps the user endpoints of a remote HTTP API so that callers get a response DTO back instead of
- * an exception. Each public method builds a relative path, sets the Authorization header if a
- * token is given, sends one request through the instance's single HttpClient, and then either
+ * an exception. Each public method builds a relative path, sets the request's Authorization header
+ * if a token is given, sends one request through the instance's single HttpClient, and then either
  * deserializes the body or records the status code and the error message. Failures never reach the
  * caller as exceptions: transport and parsing errors become one entry in Messages, and non-success
- * replies return with only the status code set. The client's default headers are shared by every
- * call on one instance, so a token given to one call is also sent by every later call, including
- * calls made without a token.
+ * replies return with only the status code set. A token given to one call is sent with that call
+ * alone, so calls on one instance with other tokens, or none, do not share it.
  */
 using Pelrovio.Library.Dtos.Pagination;
 using Pelrovio.Library.Dtos.Response;
@@ -44,19 +43,18 @@ public class UserService(string url)
         try
         {
             var url = "BasicInformation/User/GetList";
-            // A null or empty token leaves the header unchanged, so any token set by an earlier
-            // call on this instance is still sent.
+            using var request = new HttpRequestMessage(HttpMethod.Post, url);
+            // A null or empty token sends no Authorization header with this request.
             if (!string.IsNullOrEmpty(token))
             {
-                // The one-argument constructor uses the whole token as the scheme, so the header
-                // carries the token text alone with no prefix added. A value containing a space,
-                // such as "Bearer abc", fails header validation with FormatException, which the
-                // catch reports as 500.
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                // Parse reads the token as the whole header value, so a raw token goes out with
+                // no prefix added and a value such as "Bearer abc" keeps its scheme. A value that
+                // is not a valid header fails with FormatException, which the catch reports as 500.
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), Encoding.UTF8, "application/json");
-            var response = await _httpClient.PostAsync(url, content);
+            request.Content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), Encoding.UTF8, "application/json");
+            var response = await _httpClient.SendAsync(request);
             // The status is captured before the body is read. If reading or parsing then fails,
             // the catch reports the real status, for example 200, rather than 500.
             statusCode = response.StatusCode;
@@ -97,12 +95,13 @@ public class UserService(string url)
         try
         {
             var url = $"BasicInformation/User/GetUserById/{id}";
+            using var request = new HttpRequestMessage(HttpMethod.Get, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var response = await _httpClient.GetAsync(url);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -122,9 +121,8 @@ public class UserService(string url)
         }
     }
     /// <summary>
-    /// userName is appended without URL encoding. A '/', '?' or '#' in it therefore adds path
-    /// segments or starts a query or fragment, so callers must pass a value that is valid as a
-    /// single path segment.
+    /// userName is escaped as a single path segment, so a '/', '?' or '#' in it stays part of the
+    /// name.
     /// </summary>
     public async Task<ResponseDto<UserDto>> GetUserByUserName(string userName, string? token = null)
     {
@@ -132,13 +130,14 @@ public class UserService(string url)
         var statusCode = HttpStatusCode.InternalServerError;
         try
         {
-            var url = "BasicInformation/User/GetUserByUserName/" + userName;
+            var url = "BasicInformation/User/GetUserByUserName/" + Uri.EscapeDataString(userName);
+            using var request = new HttpRequestMessage(HttpMethod.Get, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var response = await _httpClient.GetAsync(url);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -168,13 +167,14 @@ public class UserService(string url)
         try
         {
             var url = "BasicInformation/User/Insert";
+            using var request = new HttpRequestMessage(HttpMethod.Post, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var content = new StringContent(JsonConvert.SerializeObject(insertUserDto), Encoding.UTF8, "application/json");
-            var response = await _httpClient.PostAsync(url, content);
+            request.Content = new StringContent(JsonConvert.SerializeObject(insertUserDto), Encoding.UTF8, "application/json");
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -203,16 +203,15 @@ public class UserService(string url)
         var statusCode = HttpStatusCode.InternalServerError;
         try
         {
-            // Because the header is shared, a token left by an earlier call is also sent with this
-            // request when no token is passed.
             var url = "BasicInformation/User/ValidateUser";
+            using var request = new HttpRequestMessage(HttpMethod.Post, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var content = new StringContent(JsonConvert.SerializeObject(loginDto), Encoding.UTF8, "application/json");
-            var response = await _httpClient.PostAsync(url, content);
+            request.Content = new StringContent(JsonConvert.SerializeObject(loginDto), Encoding.UTF8, "application/json");
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -241,13 +240,14 @@ public class UserService(string url)
         try
         {
             var url = "BasicInformation/User/Update";
+            using var request = new HttpRequestMessage(HttpMethod.Put, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var content = new StringContent(JsonConvert.SerializeObject(updateUserDto), Encoding.UTF8, "application/json");
-            HttpResponseMessage response = await _httpClient.PutAsync(url, content);
+            request.Content = new StringContent(JsonConvert.SerializeObject(updateUserDto), Encoding.UTF8, "application/json");
+            HttpResponseMessage response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -277,12 +277,13 @@ public class UserService(string url)
         try
         {
             var url = $"BasicInformation/User/Disable/{id}";
+            using var request = new HttpRequestMessage(HttpMethod.Delete, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var response = await _httpClient.DeleteAsync(url);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -302,8 +303,8 @@ public class UserService(string url)
         }
     }
     /// <summary>
-    /// No id is sent, so the only per-user input the request carries is the Authorization header:
-    /// either the token passed here or one left on the client by an earlier call.
+    /// No id is sent, so the only per-user input the request carries is the Authorization header
+    /// built from the token passed here.
     /// </summary>
     public async Task<ResponseDto<List<RoleDto>>> GetCurrentUserRoles(string? token = null)
     {
@@ -312,12 +313,13 @@ public class UserService(string url)
         try
         {
             var url = $"BasicInformation/User/GetCurrentUserRoles";
+            using var request = new HttpRequestMessage(HttpMethod.Get, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var response = await _httpClient.GetAsync(url);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -347,13 +349,14 @@ public class UserService(string url)
         try
         {
             var url = "BasicInformation/User/ValidatePassword";
+            using var request = new HttpRequestMessage(HttpMethod.Post, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var content = new StringContent(JsonConvert.SerializeObject(insertUserDto), Encoding.UTF8, "application/json");
-            var response = await _httpClient.PostAsync(url, content);
+            request.Content = new StringContent(JsonConvert.SerializeObject(insertUserDto), Encoding.UTF8, "application/json");
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -382,12 +385,13 @@ public class UserService(string url)
         try
         {
             var url = $"BasicInformation/User/ResetPasswordRequest/{id}";
+            using var request = new HttpRequestMessage(HttpMethod.Delete, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var response = await _httpClient.DeleteAsync(url);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -417,12 +421,13 @@ public class UserService(string url)
         try
         {
             var url = $"BasicInformation/User/Enable/{id}";
+            using var request = new HttpRequestMessage(HttpMethod.Delete, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var response = await _httpClient.DeleteAsync(url);
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -452,13 +457,14 @@ public class UserService(string url)
         try
         {
             var url = "BasicInformation/User/ResetPassword";
+            using var request = new HttpRequestMessage(HttpMethod.Post, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var content = new StringContent(JsonConvert.SerializeObject(resetPasswordDto), Encoding.UTF8, "application/json");
-            var response = await _httpClient.PostAsync(url, content);
+            request.Content = new StringContent(JsonConvert.SerializeObject(resetPasswordDto), Encoding.UTF8, "application/json");
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)
@@ -489,13 +495,14 @@ public class UserService(string url)
         try
         {
             var url = "BasicInformation/User/GenerateChangePasswordToken";
+            using var request = new HttpRequestMessage(HttpMethod.Post, url);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var content = new StringContent(JsonConvert.SerializeObject(validateUserDto), Encoding.UTF8, "application/json");
-            var response = await _httpClient.PostAsync(url, content);
+            request.Content = new StringContent(JsonConvert.SerializeObject(validateUserDto), Encoding.UTF8, "application/json");
+            var response = await _httpClient.SendAsync(request);
             statusCode = response.StatusCode;
             result.HttpStatusCode = statusCode;
             if (response.IsSuccessStatusCode)

@@ -1,8 +1,8 @@
 /*
  * Calls the core service's collection endpoints to fetch, list, insert, update and delete
  * collections, read a collection's workflow, and ask whether a photographer or an owner has any
- * collection. Each method optionally writes the token into the shared client's default
- * Authorization header, sends a JSON body or a route id, and parses the body only on a 2xx status.
+ * collection. Each method optionally writes the token into its own request's Authorization
+ * header, sends a JSON body or a route id, and parses the body only on a 2xx status.
  * Errors stay inside the returned DTO: a non-2xx code comes back as the status alone, and an
  * exception as its message plus the last known status, or 500 if no response arrived. For the
  * yes-or-no checks, the status, not the boolean alone, tells an answer from a failed call.
@@ -23,9 +23,8 @@ namespace Pelrovio.PS.Auto.Core.Services.Collections
     {
         #region ctor
         /// <summary>
-        /// Built once in the constructor and never rebuilt, so an Authorization header set by any
-        /// method is also sent by every later method on this instance, unless a new token
-        /// overwrites it.
+        /// Built once in the constructor and never rebuilt; each method sets its token on its own
+        /// request, so no Authorization header carries over to a later method.
         /// </summary>
         public HttpClient _httpClient { get; set; }
         public CollectionService(string url)
@@ -53,8 +52,9 @@ namespace Pelrovio.PS.Auto.Core.Services.Collections
             try
             {
                 string url = $"Core/Collection/GetItem/{id}";
-                if (!string.IsNullOrEmpty(token)) { _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token); }
-                var response = await _httpClient.GetAsync(url);
+                using var request = new HttpRequestMessage(HttpMethod.Get, url);
+                if (!string.IsNullOrEmpty(token)) { request.Headers.Authorization = AuthenticationHeaderValue.Parse(token); }
+                var response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)
@@ -95,8 +95,9 @@ namespace Pelrovio.PS.Auto.Core.Services.Collections
             try
             {
                 string url = $"Core/Collection/Delete/{id}";
-                if (!string.IsNullOrEmpty(token)) { _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token); }
-                HttpResponseMessage response = await _httpClient.DeleteAsync(url);
+                using var request = new HttpRequestMessage(HttpMethod.Delete, url);
+                if (!string.IsNullOrEmpty(token)) { request.Headers.Authorization = AuthenticationHeaderValue.Parse(token); }
+                HttpResponseMessage response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)
@@ -128,9 +129,10 @@ namespace Pelrovio.PS.Auto.Core.Services.Collections
             try
             {
                 string url = "Core/Collection/GetList";
-                if (!string.IsNullOrEmpty(token)) _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
-                StringContent content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), Encoding.UTF8, "application/json");
-                var response = await _httpClient.PostAsync(url, content);
+                using var request = new HttpRequestMessage(HttpMethod.Post, url);
+                if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
+                request.Content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), Encoding.UTF8, "application/json");
+                var response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)
@@ -162,9 +164,10 @@ namespace Pelrovio.PS.Auto.Core.Services.Collections
             try
             {
                 string url = "Core/Collection/Insert";
-                if (!string.IsNullOrEmpty(token)) { _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token); }
-                StringContent content = new StringContent(JsonConvert.SerializeObject(insertCollectionDto), Encoding.UTF8, "application/json");
-                HttpResponseMessage response = await _httpClient.PostAsync(url, content);
+                using var request = new HttpRequestMessage(HttpMethod.Post, url);
+                if (!string.IsNullOrEmpty(token)) { request.Headers.Authorization = AuthenticationHeaderValue.Parse(token); }
+                request.Content = new StringContent(JsonConvert.SerializeObject(insertCollectionDto), Encoding.UTF8, "application/json");
+                HttpResponseMessage response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)
@@ -194,9 +197,10 @@ namespace Pelrovio.PS.Auto.Core.Services.Collections
             try
             {
                 string url = $"Core/Collection/Update";
-                if (!string.IsNullOrEmpty(token)) { _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token); }
-                StringContent content = new StringContent(JsonConvert.SerializeObject(updateCollectionDto), Encoding.UTF8, "application/json");
-                HttpResponseMessage response = await _httpClient.PutAsync(url, content);
+                using var request = new HttpRequestMessage(HttpMethod.Put, url);
+                if (!string.IsNullOrEmpty(token)) { request.Headers.Authorization = AuthenticationHeaderValue.Parse(token); }
+                request.Content = new StringContent(JsonConvert.SerializeObject(updateCollectionDto), Encoding.UTF8, "application/json");
+                HttpResponseMessage response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)
@@ -226,9 +230,10 @@ namespace Pelrovio.PS.Auto.Core.Services.Collections
             try
             {
                 string url = "Core/Collection/GetWorkFlow";
-                if (!string.IsNullOrEmpty(token)) { _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token); }
-                StringContent content = new StringContent(JsonConvert.SerializeObject(workFlowRequestDto), Encoding.UTF8, "application/json");
-                HttpResponseMessage response = await _httpClient.PostAsync(url, content);
+                using var request = new HttpRequestMessage(HttpMethod.Post, url);
+                if (!string.IsNullOrEmpty(token)) { request.Headers.Authorization = AuthenticationHeaderValue.Parse(token); }
+                request.Content = new StringContent(JsonConvert.SerializeObject(workFlowRequestDto), Encoding.UTF8, "application/json");
+                HttpResponseMessage response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)
@@ -260,8 +265,9 @@ namespace Pelrovio.PS.Auto.Core.Services.Collections
             {
                 // Guid.Empty is not rejected here and goes to the service like any other id.
                 string url = $"Core/Collection/PhotographerHasCollection/{photographerId}";
-                if (!string.IsNullOrEmpty(token)) { _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token); }
-                var response = await _httpClient.GetAsync(url);
+                using var request = new HttpRequestMessage(HttpMethod.Get, url);
+                if (!string.IsNullOrEmpty(token)) { request.Headers.Authorization = AuthenticationHeaderValue.Parse(token); }
+                var response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)
@@ -293,8 +299,9 @@ namespace Pelrovio.PS.Auto.Core.Services.Collections
             try
             {
                 string url = $"Core/Collection/OwnerHasCollection/{ownerId}";
-                if (!string.IsNullOrEmpty(token)) { _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token); }
-                var response = await _httpClient.GetAsync(url);
+                using var request = new HttpRequestMessage(HttpMethod.Get, url);
+                if (!string.IsNullOrEmpty(token)) { request.Headers.Authorization = AuthenticationHeaderValue.Parse(token); }
+                var response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)

@@ -1,10 +1,10 @@
 /*
  * Wraps the core service's project endpoints as async HTTP calls over one HttpClient that each
  * instance builds from a base URL. Every method follows one path: optionally put the caller's
- * token in the client's default Authorization header, send the DTO as a UTF-8 JSON body or the id
- * in the route, and parse the body only on a 2xx status. Nothing is thrown to the caller; a
- * non-2xx status, an empty body or any exception comes back inside the returned DTO. A token set
- * by one call stays on the shared client for later calls on the same instance.
+ * token in the request's Authorization header, send the DTO as a UTF-8 JSON body or the id in the
+ * route, and parse the body only on a 2xx status. Nothing is thrown to the caller; a non-2xx
+ * status, an empty body or any exception comes back inside the returned DTO. A token given to one
+ * call is sent with that call alone.
  */
 using Pelrovio.Library.Dtos.Pagination;
 using Pelrovio.Library.Dtos.Response;
@@ -23,8 +23,8 @@ namespace Pelrovio.PS.Auto.Core.Services.Projects
         #region ctor
         /// <summary>
         /// Every method reads this at call time. Because it is public and settable, replacing it
-        /// changes the base address, headers and timeout for all later calls. Its default headers
-        /// are also where a token persists between calls.
+        /// changes the base address, headers and timeout for all later calls. A token goes on each
+        /// call's own request, not on these headers.
         /// </summary>
         public HttpClient _httpClient { get; set; }
         public ProjectService(string url)
@@ -54,12 +54,13 @@ namespace Pelrovio.PS.Auto.Core.Services.Projects
             try
             {
                 string url = "Core/Project/Insert";
-                // An empty token leaves the header as it was, so a token from an earlier call is
-                // still sent. The one-argument constructor takes the whole token as the scheme, so
-                // it goes out verbatim as the header value.
-                if (!string.IsNullOrEmpty(token)) { _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token); }
-                StringContent content = new StringContent(JsonConvert.SerializeObject(insertProjectDto), Encoding.UTF8, "application/json");
-                HttpResponseMessage response = await _httpClient.PostAsync(url, content);
+                using var request = new HttpRequestMessage(HttpMethod.Post, url);
+                // An empty token sends no header with this request. Parse takes the whole token as
+                // the header value, so it goes out verbatim, with a scheme such as "Bearer " if it
+                // carries one.
+                if (!string.IsNullOrEmpty(token)) { request.Headers.Authorization = AuthenticationHeaderValue.Parse(token); }
+                request.Content = new StringContent(JsonConvert.SerializeObject(insertProjectDto), Encoding.UTF8, "application/json");
+                HttpResponseMessage response = await _httpClient.SendAsync(request);
                 // Captured before the success check so the catch can report the real code if
                 // reading or parsing the body throws afterwards.
                 statusCode = response.StatusCode;
@@ -101,9 +102,10 @@ namespace Pelrovio.PS.Auto.Core.Services.Projects
             try
             {
                 string url = "Core/Project/GetList";
-                if (!string.IsNullOrEmpty(token)) _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
-                StringContent content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), Encoding.UTF8, "application/json");
-                var response = await _httpClient.PostAsync(url, content);
+                using var request = new HttpRequestMessage(HttpMethod.Post, url);
+                if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
+                request.Content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), Encoding.UTF8, "application/json");
+                var response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)
@@ -135,8 +137,9 @@ namespace Pelrovio.PS.Auto.Core.Services.Projects
                 // The Guid goes into the route in its default hyphenated form; Guid.Empty is sent
                 // as is, with no local check.
                 string url = $"Core/Project/GetItem/{id}";
-                if (!string.IsNullOrEmpty(token)) { _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token); }
-                var response = await _httpClient.GetAsync(url);
+                using var request = new HttpRequestMessage(HttpMethod.Get, url);
+                if (!string.IsNullOrEmpty(token)) { request.Headers.Authorization = AuthenticationHeaderValue.Parse(token); }
+                var response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)
@@ -169,9 +172,10 @@ namespace Pelrovio.PS.Auto.Core.Services.Projects
             try
             {
                 string url = $"Core/Project/Update";
-                if (!string.IsNullOrEmpty(token)) { _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token); }
-                StringContent content = new StringContent(JsonConvert.SerializeObject(updateProjectDto), Encoding.UTF8, "application/json");
-                HttpResponseMessage response = await _httpClient.PutAsync(url, content);
+                using var request = new HttpRequestMessage(HttpMethod.Put, url);
+                if (!string.IsNullOrEmpty(token)) { request.Headers.Authorization = AuthenticationHeaderValue.Parse(token); }
+                request.Content = new StringContent(JsonConvert.SerializeObject(updateProjectDto), Encoding.UTF8, "application/json");
+                HttpResponseMessage response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)
@@ -202,8 +206,9 @@ namespace Pelrovio.PS.Auto.Core.Services.Projects
             try
             {
                 string url = $"Core/Project/Delete/{id}";
-                if (!string.IsNullOrEmpty(token)) { _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token); }
-                HttpResponseMessage response = await _httpClient.DeleteAsync(url);
+                using var request = new HttpRequestMessage(HttpMethod.Delete, url);
+                if (!string.IsNullOrEmpty(token)) { request.Headers.Authorization = AuthenticationHeaderValue.Parse(token); }
+                HttpResponseMessage response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)
@@ -236,9 +241,10 @@ namespace Pelrovio.PS.Auto.Core.Services.Projects
             try
             {
                 string url = "Core/Project/Refer";
-                if (!string.IsNullOrEmpty(token)) { _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token); }
-                StringContent content = new StringContent(JsonConvert.SerializeObject(projectReferralDto), Encoding.UTF8, "application/json");
-                HttpResponseMessage response = await _httpClient.PutAsync(url, content);
+                using var request = new HttpRequestMessage(HttpMethod.Put, url);
+                if (!string.IsNullOrEmpty(token)) { request.Headers.Authorization = AuthenticationHeaderValue.Parse(token); }
+                request.Content = new StringContent(JsonConvert.SerializeObject(projectReferralDto), Encoding.UTF8, "application/json");
+                HttpResponseMessage response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)
@@ -272,9 +278,10 @@ namespace Pelrovio.PS.Auto.Core.Services.Projects
             try
             {
                 string url = "Core/Project/ChangeStatus";
-                if (!string.IsNullOrEmpty(token)) { _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token); }
-                StringContent content = new StringContent(JsonConvert.SerializeObject(changeStatusDto), Encoding.UTF8, "application/json");
-                HttpResponseMessage response = await _httpClient.PutAsync(url, content);
+                using var request = new HttpRequestMessage(HttpMethod.Put, url);
+                if (!string.IsNullOrEmpty(token)) { request.Headers.Authorization = AuthenticationHeaderValue.Parse(token); }
+                request.Content = new StringContent(JsonConvert.SerializeObject(changeStatusDto), Encoding.UTF8, "application/json");
+                HttpResponseMessage response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)
@@ -304,9 +311,10 @@ namespace Pelrovio.PS.Auto.Core.Services.Projects
             try
             {
                 string url = "Core/Project/GetWorkFlow";
-                if (!string.IsNullOrEmpty(token)) { _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token); }
-                StringContent content = new StringContent(JsonConvert.SerializeObject(projectFlowRequestDto), Encoding.UTF8, "application/json");
-                HttpResponseMessage response = await _httpClient.PostAsync(url, content);
+                using var request = new HttpRequestMessage(HttpMethod.Post, url);
+                if (!string.IsNullOrEmpty(token)) { request.Headers.Authorization = AuthenticationHeaderValue.Parse(token); }
+                request.Content = new StringContent(JsonConvert.SerializeObject(projectFlowRequestDto), Encoding.UTF8, "application/json");
+                HttpResponseMessage response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)

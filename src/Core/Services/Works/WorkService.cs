@@ -41,14 +41,14 @@ namespace Pelrovio.PS.Auto.Core.Services.Works
             try
             {
                 var url = $"Core/Work/Insert";
-                // The header is set on the shared client and never reset, so a token stays on
-                // every later request from this instance, and concurrent calls with different
-                // tokens race on the same header.
+                using var request = new HttpRequestMessage(HttpMethod.Post, url);
+                // The header is set on this request alone, so a later request without a token
+                // sends none, and concurrent calls with different tokens each send their own.
                 if (!string.IsNullOrEmpty(token))
-                    _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                    request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
 
-                var content = new StringContent(JsonConvert.SerializeObject(insertWorkDto), Encoding.UTF8, "application/json");
-                var response = await _httpClient.PostAsync(url, content);
+                request.Content = new StringContent(JsonConvert.SerializeObject(insertWorkDto), Encoding.UTF8, "application/json");
+                var response = await _httpClient.SendAsync(request);
                 // Recording the status before reading the body means a failure while reading or
                 // deserialising is reported with the real response code, not InternalServerError.
                 statusCode = response.StatusCode;
@@ -91,11 +91,12 @@ namespace Pelrovio.PS.Auto.Core.Services.Works
             try
             {
                 var url = $"Core/Work/GetList";
+                using var request = new HttpRequestMessage(HttpMethod.Post, url);
                 if (!string.IsNullOrEmpty(token))
-                    _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                    request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
 
-                var content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), Encoding.UTF8, "application/json");
-                var response = await _httpClient.PostAsync(url, content);
+                request.Content = new StringContent(JsonConvert.SerializeObject(paginationRequestDto), Encoding.UTF8, "application/json");
+                var response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)
@@ -123,10 +124,11 @@ namespace Pelrovio.PS.Auto.Core.Services.Works
             {
                 // The Guid goes into the path in its default hyphenated form, and no body is sent.
                 var url = $"Core/Work/GetItem/{id}";
+                using var request = new HttpRequestMessage(HttpMethod.Get, url);
                 if (!string.IsNullOrEmpty(token))
-                    _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                    request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
 
-                var response = await _httpClient.GetAsync(url);
+                var response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)
@@ -153,12 +155,13 @@ namespace Pelrovio.PS.Auto.Core.Services.Works
             try
             {
                 var url = $"Core/Work/Update";
+                using var request = new HttpRequestMessage(HttpMethod.Put, url);
                 if (!string.IsNullOrEmpty(token))
-                    _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                    request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
 
-                var content = new StringContent(JsonConvert.SerializeObject(updateWorkDto), Encoding.UTF8, "application/json");
+                request.Content = new StringContent(JsonConvert.SerializeObject(updateWorkDto), Encoding.UTF8, "application/json");
                 // Update uses PUT, while Insert and GetList use POST.
-                var response = await _httpClient.PutAsync(url, content);
+                var response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)
@@ -185,12 +188,13 @@ namespace Pelrovio.PS.Auto.Core.Services.Works
             try
             {
                 var url = $"Core/Work/Delete/{id}";
+                using var request = new HttpRequestMessage(HttpMethod.Delete, url);
                 if (!string.IsNullOrEmpty(token))
-                    _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                    request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
 
                 // Even on success the body is deserialised, so a 204 with no content ends in the
                 // catch with "response is empty" and status 204.
-                var response = await _httpClient.DeleteAsync(url);
+                var response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)

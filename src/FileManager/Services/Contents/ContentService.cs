@@ -1,9 +1,9 @@
 /*
  * Uploads one file to the file store by posting an InsertContentDto as JSON and returns the
  * server's ResponseDto<string>. Each instance keeps one HttpClient whose base address comes from
- * the constructor, and a token passed to Insert stays in that client's default headers for later
- * calls. Insert never throws: errors come back as a result holding a message and a status code,
- * which is InternalServerError when no response arrived.
+ * the constructor, and a token passed to Insert is sent with that request alone. Insert never
+ * throws: an exception comes back as a result holding its message and a status code, which is
+ * InternalServerError when no response arrived, and a non-success reply with its status alone.
  */
 using Pelrovio.Library.Dtos.Response;
 using Pelrovio.PS.Auto.FileManager.Application.Dtos.Contents;
@@ -31,11 +31,12 @@ namespace Pelrovio.PS.Auto.FileManager.Services.Contents
             try
             {
                 var url = "FileManager/Content/Insert";
+                using var request = new HttpRequestMessage(HttpMethod.Post, url);
                 if (!string.IsNullOrEmpty(token))
-                    _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                    request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
 
-                var content = new StringContent(JsonConvert.SerializeObject(insertContentDto), Encoding.UTF8, "application/json");
-                var response = await _httpClient.PostAsync(url, content);
+                request.Content = new StringContent(JsonConvert.SerializeObject(insertContentDto), Encoding.UTF8, "application/json");
+                var response = await _httpClient.SendAsync(request);
                 statusCode = response.StatusCode;
                 result.HttpStatusCode = statusCode;
                 if (response.IsSuccessStatusCode)

@@ -42,16 +42,17 @@ public class MessageService : IMessageService
         {
             var requestURL = "NotificationCenter/Message/SendMessage";
 
+            using var request = new HttpRequestMessage(HttpMethod.Post, requestURL);
             if (!string.IsNullOrEmpty(token))
             {
-                // The header is set on the shared client. It stays for later calls that pass no
-                // token.
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
+                // The header is set on this request alone, so later calls that pass no token send
+                // none.
+                request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
             }
 
-            var content = new StringContent(JsonConvert.SerializeObject(sendMessageRequestDto), Encoding.UTF8, "application/json");
+            request.Content = new StringContent(JsonConvert.SerializeObject(sendMessageRequestDto), Encoding.UTF8, "application/json");
 
-            var response = await _httpClient.PostAsync(requestURL, content);
+            var response = await _httpClient.SendAsync(request);
 
             httpStatusCode = response.StatusCode;
             result.HttpStatusCode = httpStatusCode;

@@ -1,8 +1,8 @@
 /*
  * Client for the gateway's SSO token endpoints: getting an SSO key, issuing a token, refreshing
  * it, checking revocation and revoking. Each method builds a relative path against the
- * constructor's base URL and may put a token in the Authorization header of the one shared
- * HttpClient. It then sends the request and turns any outcome into a ResponseDto. On success the
+ * constructor's base URL and may put a token in the Authorization header of its own request to the
+ * one shared HttpClient. It then sends the request and turns any outcome into a ResponseDto. On success the
  * server's body replaces the result. On a non-success status the result carries only that status,
  * and on an exception it carries the exception message and the last known status.
  */
@@ -19,8 +19,8 @@ namespace Pelrovio.PS.Auto.SSO.Services.Tokens;
 public class TokenService
 {
     /// <summary>
-    /// The client is public and settable. Every method sends through it and shares its
-    /// DefaultRequestHeaders, so a header set by one call is still present on the next.
+    /// The client is public and settable. Every method sends through it, but sets its token on its
+    /// own request, so a header given to one call is not present on the next.
     /// </summary>
     public HttpClient _httpClient { get; set; }
 
@@ -32,7 +32,7 @@ public class TokenService
 
     /// <summary>
     /// Sends a DELETE with no body. The token being checked travels only in the Authorization
-    /// header, so a call without a token sends whatever header an earlier call left on the client.
+    /// header, so a call without a token sends none.
     /// </summary>
     public async Task<ResponseDto> CheckTokenRevoked(string? token=null)
     {
@@ -45,15 +45,15 @@ public class TokenService
         {
             string requestURL = $"SSO/Token/CheckTokenRevoked";
 
+            using var request = new HttpRequestMessage(HttpMethod.Delete, requestURL);
             if (!string.IsNullOrEmpty(token))
             {
-                // The one-argument AuthenticationHeaderValue constructor takes the token as the
-                // scheme, so the header is the raw token with no Bearer prefix, unlike in
-                // MessageService.
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                // Parse takes the token as the whole header value, so a raw token goes out with no
+                // Bearer prefix, unlike in MessageService, and "Bearer abc" keeps its scheme.
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var response = await _httpClient.DeleteAsync(requestURL);
+            var response = await _httpClient.SendAsync(request);
 
             httpStatusCode = response.StatusCode;
             result.HttpStatusCode = httpStatusCode;
@@ -93,12 +93,13 @@ public class TokenService
         {
             var requestURL = $"SSO/Token/GenerateRefreshToken/{refreshToken}";
 
+            using var request = new HttpRequestMessage(HttpMethod.Get, requestURL);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var response = await _httpClient.GetAsync(requestURL);
+            var response = await _httpClient.SendAsync(request);
 
             httpStatusCode = response.StatusCode;
             result.HttpStatusCode = httpStatusCode;
@@ -136,14 +137,15 @@ public class TokenService
         {
             var requestURL = $"SSO/Token/GenerateSSOKey";
 
+            using var request = new HttpRequestMessage(HttpMethod.Post, requestURL);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var content = new StringContent(JsonConvert.SerializeObject(generateSSOKeyDto), Encoding.UTF8, "application/json");
+            request.Content = new StringContent(JsonConvert.SerializeObject(generateSSOKeyDto), Encoding.UTF8, "application/json");
 
-            var response = await _httpClient.PostAsync(requestURL, content);
+            var response = await _httpClient.SendAsync(request);
 
             httpStatusCode = response.StatusCode;
             result.HttpStatusCode = httpStatusCode;
@@ -181,14 +183,15 @@ public class TokenService
         {
             var requestURL = $"SSO/Token/GenerateToken";
 
+            using var request = new HttpRequestMessage(HttpMethod.Post, requestURL);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var content = new StringContent(JsonConvert.SerializeObject(generateTokenDto), Encoding.UTF8, "application/json");
+            request.Content = new StringContent(JsonConvert.SerializeObject(generateTokenDto), Encoding.UTF8, "application/json");
 
-            var response = await _httpClient.PostAsync(requestURL, content);
+            var response = await _httpClient.SendAsync(request);
 
             httpStatusCode = response.StatusCode;
             result.HttpStatusCode = httpStatusCode;
@@ -228,14 +231,15 @@ public class TokenService
         {
             string requestURL = $"SSO/Token/Revoke";
 
+            using var request = new HttpRequestMessage(HttpMethod.Put, requestURL);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var content = new StringContent(JsonConvert.SerializeObject(revokeTokenDto), Encoding.UTF8, "application/json");
+            request.Content = new StringContent(JsonConvert.SerializeObject(revokeTokenDto), Encoding.UTF8, "application/json");
 
-            var response = await _httpClient.PutAsync(requestURL, content);
+            var response = await _httpClient.SendAsync(request);
 
             httpStatusCode = response.StatusCode;
             result.HttpStatusCode = httpStatusCode;

@@ -1,9 +1,10 @@
 /*
  * Client for the gateway's Treasury document endpoints: storing one document, fetching one by id,
  * and fetching several by a list of ids. Each call uses the shared HttpClient built from the
- * constructor's absolute url and puts an optional token in its Authorization header. It sends JSON
- * or a path id and wraps the reply in a ResponseDto. That result holds the server's body on
- * success, only the status on a non-success reply, and the exception message when anything throws.
+ * constructor's absolute url and puts an optional token in its own request's Authorization header,
+ * and disposes the reply when done. It sends JSON or a path id and wraps the reply in a
+ * ResponseDto. That result holds the server's body on success, only the status on a non-success
+ * reply, and the exception message when anything throws.
  */
 using Pelrovio.Library.Dtos.Response;
 using Pelrovio.PS.Auto.Treasury.Application.Dtos.Documents;
@@ -18,8 +19,8 @@ namespace Pelrovio.PS.Auto.Treasury.Services.Documents;
 public class DocumentService
 {
     /// <summary>
-    /// All three methods share this client. A token set by one call stays in the header for every
-    /// later call, including calls made without a token.
+    /// All three methods share this client. A token is set on the one request it is given with, so
+    /// calls made without a token send none.
     /// </summary>
     public HttpClient _httpClient { get; set; }
 
@@ -45,14 +46,15 @@ public class DocumentService
         {
             var requestURL = "Treasury/Document/Insert";
 
+            using var request = new HttpRequestMessage(HttpMethod.Post, requestURL);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var content = new StringContent(JsonConvert.SerializeObject(insertDocumentDto), Encoding.UTF8, "application/json");
+            request.Content = new StringContent(JsonConvert.SerializeObject(insertDocumentDto), Encoding.UTF8, "application/json");
 
-            var response = await _httpClient.PostAsync(requestURL, content);
+            using var response = await _httpClient.SendAsync(request);
 
             httpStatusCode = response.StatusCode;
             result.HttpStatusCode = httpStatusCode;
@@ -91,12 +93,13 @@ public class DocumentService
         {
             var requestURL = $"Treasury/Document/GetItemById/{id}";
 
+            using var request = new HttpRequestMessage(HttpMethod.Get, requestURL);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var response = await _httpClient.GetAsync(requestURL);
+            using var response = await _httpClient.SendAsync(request);
 
             httpStatusCode = response.StatusCode;
             result.HttpStatusCode = httpStatusCode;
@@ -134,14 +137,15 @@ public class DocumentService
         {
             var requestURL = $"Treasury/Document/GetList";
 
+            using var request = new HttpRequestMessage(HttpMethod.Post, requestURL);
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token);
+                request.Headers.Authorization = AuthenticationHeaderValue.Parse(token);
             }
 
-            var content = new StringContent(JsonConvert.SerializeObject(ids), Encoding.UTF8, "application/json");
+            request.Content = new StringContent(JsonConvert.SerializeObject(ids), Encoding.UTF8, "application/json");
 
-            var response = await _httpClient.PostAsync(requestURL, content);
+            using var response = await _httpClient.SendAsync(request);
 
             httpStatusCode = response.StatusCode;
             result.HttpStatusCode = httpStatusCode;

@@ -16,9 +16,11 @@ namespace Pelrovio.PS.Auto.BasicInformation.Application.Dtos.Photographers
         public ResponseDto Validate()
         {
             ResponseDto result = new ResponseDto { HttpStatusCode = System.Net.HttpStatusCode.OK };
-            // Only Title is checked; a null or empty title adds a Persian message.
+            // Only Title is checked; a null or empty title adds a Persian message and sets
+            // BadRequest.
             if (string.IsNullOrEmpty(Title))
             {
+                result.HttpStatusCode = System.Net.HttpStatusCode.BadRequest;
                 result.Messages.Add("عنوان شغلی اجباری است");
             }
             return result;

@@ -54,8 +54,9 @@ namespace Pelrovio.PS.Auto.BasicInformation.Application.Dtos.Photographers
             ResponseDto result = new ResponseDto { HttpStatusCode = HttpStatusCode.OK };
 
             // For example, 09121234567 matches as 09, 12, 123, 4567, and +989121234567 matches
-            // with +989 in front; each \W? allows one separator between the groups.
-            Regex phoneRegex = new("((0?9)|(\\+?989))\\d{2}\\W?\\d{3}\\W?\\d{4}");
+            // with +989 in front; each \W? allows one separator between the groups, and the
+            // anchors let nothing stand around the number.
+            Regex phoneRegex = new("^((0?9)|(\\+?989))\\d{2}\\W?\\d{3}\\W?\\d{4}$");
             // Anchored and digits only: a 0 followed by at least nine more digits. For example,
             // 02112345678 passes with ten digits after the 0, while 021-12345678 fails on the
             // dash.

@@ -1,8 +1,8 @@
 /*
  * Carries the edited profile of an existing photographer, picked by Id, with the same fields as on
  * insert. Validate runs the same kinds of checks: required first and last names, plus optional
- * national code, mobile and landline. It adds a Persian message for each failure, and every check
- * runs before it returns.
+ * national code, mobile and landline. It adds a Persian message for each failure and sets
+ * BadRequest, and every check runs before it returns.
  */
 using Pelrovio.Library.Dtos.Response;
 using Pelrovio.Library.Tools.Tokens;
@@ -53,18 +53,20 @@ namespace Pelrovio.PS.Auto.BasicInformation.Application.Dtos.Photographers
         {
             ResponseDto result = new ResponseDto { HttpStatusCode = System.Net.HttpStatusCode.OK };
             // For example, 09121234567 matches as 09, 12, 123, 4567; each \W? allows one
-            // separator, such as 0912-123-4567.
-            Regex phoneRegex = new("((0?9)|(\\+?989))\\d{2}\\W?\\d{3}\\W?\\d{4}");
+            // separator, such as 0912-123-4567, and the anchors let nothing stand around it.
+            Regex phoneRegex = new("^((0?9)|(\\+?989))\\d{2}\\W?\\d{3}\\W?\\d{4}$");
             // Anchored: a 0, two or three digits, a dash, then exactly eight digits. For example,
             // 021-12345678 and 0311-12345678 pass, while 02112345678 fails without the dash.
             Regex telRegex = new Regex(@"^0\d{2,3}-\d{8}$");
 
             if (string.IsNullOrEmpty(FirstName))
             {
+                result.HttpStatusCode = System.Net.HttpStatusCode.BadRequest;
                 result.Messages.Add("نام عکاس الزامی است");
             }
             if (string.IsNullOrEmpty(LastName))
             {
+                result.HttpStatusCode = System.Net.HttpStatusCode.BadRequest;
                 result.Messages.Add("نام خانوادگی عکاس الزامی است");
             }
 
@@ -72,17 +74,20 @@ namespace Pelrovio.PS.Auto.BasicInformation.Application.Dtos.Photographers
             // check.
             if (!string.IsNullOrEmpty(NationalCode) && !NationalCodeHelper.NationalCodeIsValid(NationalCode))
             {
+                result.HttpStatusCode = System.Net.HttpStatusCode.BadRequest;
                 result.Messages.Add("کد ملی عکاس معتبر نمی‌باشد");
             }
 
             if (!string.IsNullOrEmpty(PhoneNumber) && !phoneRegex.IsMatch(PhoneNumber))
             {
+                result.HttpStatusCode = System.Net.HttpStatusCode.BadRequest;
                 result.Messages.Add("شماره تماس عکاس معتبر نمی‌باشد");
             }
 
             // TelNumber is optional, so only a non-empty value is matched.
             if (!string.IsNullOrEmpty(TelNumber) && !telRegex.IsMatch(TelNumber))
             {
+                result.HttpStatusCode = System.Net.HttpStatusCode.BadRequest;
                 result.Messages.Add("شماره ثابت عکاس معتبر نمی‌باشد");
             }
 

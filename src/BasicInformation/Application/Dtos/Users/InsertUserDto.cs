@@ -32,8 +32,8 @@ namespace Pelrovio.PS.Auto.BasicInformation.Application.Dtos.Users
             Regex personNameRegex2 = new("^[a-zA-Z0-9]{3,20}$");
             // For example, 09121234567 matches as 09, 12, 123, 4567, and +989121234567 matches
             // with +989 in front; each \W? allows one separator, such as a dash, between the
-            // groups.
-            Regex phoneNumberRegex = new("((0?9)|(\\+?989))\\d{2}\\W?\\d{3}\\W?\\d{4}");
+            // groups, and the anchors let nothing stand around the number.
+            Regex phoneNumberRegex = new("^((0?9)|(\\+?989))\\d{2}\\W?\\d{3}\\W?\\d{4}$");
 
             if (string.IsNullOrEmpty(FirstName.Trim()))
             {

@@ -31,9 +31,9 @@ namespace Pelrovio.PS.Auto.BasicInformation.Application.Dtos.Users
             // The class also contains \s, so an untrimmed name with leading or trailing spaces
             // still matches.
             Regex regex = new("^[ آابپتثجچحخدذرزژسشصضطظعغفقکگلمنوهیئ\\s]+$");
-            // This is the same pattern used on insert; for example, 0912-123-4567 passes, with one
-            // separator between each group.
-            Regex phoneNumberRegex = new("((0?9)|(\\+?989))\\d{2}\\W?\\d{3}\\W?\\d{4}");
+            // This is the same anchored pattern used on insert; for example, 0912-123-4567 passes,
+            // with one separator between each group, and nothing may stand around the number.
+            Regex phoneNumberRegex = new("^((0?9)|(\\+?989))\\d{2}\\W?\\d{3}\\W?\\d{4}$");
 
             if (!string.IsNullOrEmpty(FirstName) && !string.IsNullOrEmpty(FirstName) && !regex.IsMatch(FirstName))
             {
