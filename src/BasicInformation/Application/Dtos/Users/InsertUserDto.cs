@@ -27,9 +27,9 @@ namespace Pelrovio.PS.Auto.BasicInformation.Application.Dtos.Users
 
             // Anchored at both ends, with at least one character required, so the whole trimmed
             // name must be Persian letters or whitespace; a single Latin letter or digit fails it.
-            Regex regex = new("^[ آابپتثجچحخدذرزژسشصضطظعغفقکگلمنوهیئ\\s]+$");
+            Regex personNameRegex = new("^[ آابپتثجچحخدذرزژسشصضطظعغفقکگلمنوهیئ\\s]+$");
             // Anchored, so "ab" fails as too short and "user_1" fails on the underscore.
-            Regex personNameRegex2 = new("^[a-zA-Z0-9]{3,20}$");
+            Regex userNameRegex = new("^[a-zA-Z0-9]{3,20}$");
             // For example, 09121234567 matches as 09, 12, 123, 4567, and +989121234567 matches
             // with +989 in front; each \W? allows one separator, such as a dash, between the
             // groups, and the anchors let nothing stand around the number.
@@ -42,7 +42,7 @@ namespace Pelrovio.PS.Auto.BasicInformation.Application.Dtos.Users
             }
             // The emptiness test comes first so that an empty name gets only the "must not be
             // empty" message and not the format message as well.
-            if (!string.IsNullOrEmpty(FirstName.Trim()) && !regex.IsMatch(FirstName.Trim()))
+            if (!string.IsNullOrEmpty(FirstName.Trim()) && !personNameRegex.IsMatch(FirstName.Trim()))
             {
                 result.HttpStatusCode = HttpStatusCode.BadRequest;
                 result.Messages.Add("نام باید فقط شامل حروف فارسی باشد");
@@ -53,7 +53,7 @@ namespace Pelrovio.PS.Auto.BasicInformation.Application.Dtos.Users
                 result.HttpStatusCode = HttpStatusCode.BadRequest;
                 result.Messages.Add("نام خانوادگی نباید خالی باشد");
             }
-            if (!string.IsNullOrEmpty(LastName.Trim()) && !regex.IsMatch(LastName.Trim()))
+            if (!string.IsNullOrEmpty(LastName.Trim()) && !personNameRegex.IsMatch(LastName.Trim()))
             {
                 result.HttpStatusCode = HttpStatusCode.BadRequest;
                 result.Messages.Add("نام خانوادگی باید فقط شامل حروف فارسی باشد");
@@ -64,7 +64,7 @@ namespace Pelrovio.PS.Auto.BasicInformation.Application.Dtos.Users
                 result.HttpStatusCode = HttpStatusCode.BadRequest;
                 result.Messages.Add("نام کاربری نباید خالی باشد");
             }
-            if (!string.IsNullOrEmpty(UserName) && !personNameRegex2.IsMatch(UserName.Trim()))
+            if (!string.IsNullOrEmpty(UserName) && !userNameRegex.IsMatch(UserName.Trim()))
             {
                 result.HttpStatusCode = HttpStatusCode.BadRequest;
                 result.Messages.Add("نام کاربری باید فقط شامل حروف انگلیسی و یا عدد باشد");

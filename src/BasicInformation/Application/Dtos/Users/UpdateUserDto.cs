@@ -30,18 +30,18 @@ namespace Pelrovio.PS.Auto.BasicInformation.Application.Dtos.Users
 
             // The class also contains \s, so an untrimmed name with leading or trailing spaces
             // still matches.
-            Regex regex = new("^[ آابپتثجچحخدذرزژسشصضطظعغفقکگلمنوهیئ\\s]+$");
+            Regex personNameRegex = new("^[ آابپتثجچحخدذرزژسشصضطظعغفقکگلمنوهیئ\\s]+$");
             // This is the same anchored pattern used on insert; for example, 0912-123-4567 passes,
             // with one separator between each group, and nothing may stand around the number.
             Regex phoneNumberRegex = new("^((0?9)|(\\+?989))\\d{2}\\W?\\d{3}\\W?\\d{4}$");
 
-            if (!string.IsNullOrEmpty(FirstName) && !string.IsNullOrEmpty(FirstName) && !regex.IsMatch(FirstName))
+            if (!string.IsNullOrEmpty(FirstName) && !personNameRegex.IsMatch(FirstName))
             {
                 result.HttpStatusCode = HttpStatusCode.BadRequest;
                 result.Messages.Add("نام باید فقط شامل حروف فارسی باشد");
             }
 
-            if (!string.IsNullOrEmpty(LastName) && !string.IsNullOrEmpty(LastName) && !regex.IsMatch(LastName))
+            if (!string.IsNullOrEmpty(LastName) && !personNameRegex.IsMatch(LastName))
             {
                 result.HttpStatusCode = HttpStatusCode.BadRequest;
                 result.Messages.Add("نام خانوادگی باید فقط شامل حروف فارسی باشد");
