@@ -24,8 +24,8 @@ namespace Pelrovio.PS.Auto.BasicInformation.Services.Contacts
     public class ContactService : IContactService
     {
         /// <summary>
-        /// One client for the whole life of the service. The base address and any Authorization
-        /// header set on it apply to every later request.
+        /// One client for the whole life of the service. Its base address applies to every request;
+        /// a token goes on the one request it is given with.
         /// </summary>
         public HttpClient _httpClient { get; set; }
 
